@@ -4,7 +4,6 @@ using Payroll.Models.EmployeeModels;
 using Payroll.Models.RegularComputationModels;
 using System.Reflection;
 using System.Text;
-using static Payroll.Services.SqlDataRegularQueries;
 using Convert = Extensions.Convert;
 
 namespace Payroll.Services

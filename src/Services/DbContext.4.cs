@@ -1,19 +1,9 @@
-using Payroll.Models.CollegeComputationModels;
-using Payroll.Models.CommonComputationModels;
-using Payroll.Models.CommonModels;
 using Payroll.Models.EmployeeModels;
-using Payroll.Models.PERAComputationModels;
-using Payroll.Models.ProductivityScoreComputationModels;
 using Payroll.Models.RegularComputationModels;
-using Payroll.Models.SchoolInformationModels;
-using Payroll.Models.SemiMonthlyModels;
 using Extensions;
 using MySql.Data.MySqlClient;
 using System.Data.Common;
 using System.Text;
-using Payroll.Models.BonusModels;
-using Payroll.Models.ServiceRecordServiceModel.Request;
-using Payroll.Models.StaffModels;
 using Convert = Extensions.Convert;
 
 namespace Payroll.Services

@@ -3,7 +3,6 @@ using MySql.Data.MySqlClient;
 using Payroll.Models;
 using Payroll.Models.EmployeeModels;
 using Payroll.Models.JobOrderComputationModels;
-using Payroll.Models.Reports;
 using Payroll.Models.RegularComputationModels;
 using System.Data;
 using System.Text;
@@ -611,16 +610,6 @@ namespace Payroll.Services
             }
             var response = await ExecuteQueryBoolResponseAsync(query.ToString());
             return response;
-        }
-
-        /// <summary>
-        /// A null input stays null rather than throwing. Callers concatenate the result into SQL
-        /// inside quotes, so this escaping is the only thing that keeps quote characters from
-        /// ending the literal.
-        /// </summary>
-        private static string EscapeSql(string value)
-        {
-            return value == null ? null : MySqlHelper.EscapeString(value);
         }
     }
 }

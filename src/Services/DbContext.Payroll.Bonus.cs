@@ -14,12 +14,6 @@ namespace Payroll.Services
     public partial class DbContext
     {
         /// <summary>
-        /// Escapes quotes and backslashes for values spliced inside single-quoted SQL literals;
-        /// null stays null, which interpolates as an empty string.
-        /// </summary>
-        private static string EscapeSql(string value) => value == null ? null : MySqlHelper.EscapeString(value);
-
-        /// <summary>
         /// Only these table names may reach DeleteBonus, since the name is spliced into the
         /// statement and cannot be sent as a parameter.
         /// </summary>

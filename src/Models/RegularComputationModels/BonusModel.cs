@@ -3,7 +3,7 @@ using Payroll.Models.EmployeeModels;
 
 namespace Payroll.Models.RegularComputationModels
 {
-    public class BonusModel
+    public partial class BonusModel
     {
         public int Id { get; set; }
         public Employee Employee { get; set; }

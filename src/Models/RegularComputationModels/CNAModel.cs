@@ -2,7 +2,7 @@ using Payroll.Models.EmployeeModels;
 
 namespace Payroll.Models.RegularComputationModels
 {
-    public class CNAModel
+    public partial class CNAModel
     {
         public int Id { get; set; }
         public Employee Employee { get; set; }

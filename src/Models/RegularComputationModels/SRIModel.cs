@@ -3,7 +3,7 @@ namespace Payroll.Models.RegularComputationModels
     /// <summary>
     /// SRI bonus tied to a payroll by PayrollId.
     /// </summary>
-    public class SRIModel
+    public partial class SRIModel
     {
         public int Id { get; set; }
         public int PayrollId { get; set; }
