@@ -1,5 +1,11 @@
 #!/usr/bin/env bash
-# Builds every project and runs every test.
+# Builds every project and runs every test: the web app's and the mod's with dotnet test, the
+# Windows Forms programs' with the xunit console runner under mono in a virtual display.
 set -e
 cd "$(dirname "$0")"
+db/start.sh
 dotnet test Payroll.slnx
+dotnet build tests/Desktop.Tests
+packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
+MONO_IOMAP=all xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+    tests/Desktop.Tests/bin/Debug/net48/Desktop.Tests.dll -parallel none

@@ -64,9 +64,10 @@ namespace Payroll.Services
 
                         // LAST_INSERT_ID() refers to the row that the INSERT … SELECT above has
                         // just written, so remittance rows have to follow that statement in the
-                        // same batch and on the same connection. The first column is sent as 0 and
+                        // same batch and on the same connection; when it wrote nothing, the NULL
+                        // payroll_id fails the remittance insert. The first column is sent as 0 and
                         // the property name is stored as the remittance type.
-                        query += $"(0,LAST_INSERT_ID(),'{prop.Name}',{data.NoPayment},{data.NoPaid},{data.Item}),";
+                        query += $"(0,IF(ROW_COUNT() > 0, LAST_INSERT_ID(), NULL),'{prop.Name}',{data.NoPayment},{data.NoPaid},{data.Item}),";
 
                         f = false;
                     }

@@ -86,7 +86,7 @@ namespace Payroll.Services
                 // row yields one row per match.
                 case "mid_yr":
                     query.AppendFormat(@"
-                        INSERT INTO payroll.mid_year (id, payroll_id, amount, hwmpc, cfi, others, remarks, di)
+                        INSERT INTO payroll.mid_year (id, payroll_id, amount, hwmpc, cfi, others, remarks)
                         SELECT 0, id, p.monthly_salary, 0, 0, 0, '' FROM (select p.id, w.monthly_salary, p.month, p.year
                         from payroll.regular_payroll p 
                         left join pis.work_experience w on w.userid = p.userid and w.date_to = 'Present') p

@@ -142,8 +142,8 @@ namespace Payroll.Services
 
         /// <summary>
         /// The payroll insert and its remittance rows run as one batch. LAST_INSERT_ID() ties each
-        /// remittance to the new payroll, which works only if the payroll insert actually added a
-        /// row.
+        /// remittance to the new payroll; when the payroll insert added no row, the remittance
+        /// insert fails on a NULL payroll_id instead.
         /// </summary>
         public async Task<(bool isSuccess, string message)> SaveJobOrderPayrollAsync(JobOrderPayrollModel model)
         {
@@ -169,7 +169,7 @@ namespace Payroll.Services
                     if (remittance.Item > 0)
                     {
                         if (newRemittance) query += "INSERT INTO payroll.joborder_remittance VALUES ";
-                        query += $"(0,LAST_INSERT_ID(),'{property.Name}',{remittance.NoPayment},{remittance.NoPaid},{remittance.Item}),";
+                        query += $"(0,IF(ROW_COUNT() > 0, LAST_INSERT_ID(), NULL),'{property.Name}',{remittance.NoPayment},{remittance.NoPaid},{remittance.Item}),";
                         newRemittance = false;
                     }
                 }
