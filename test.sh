@@ -3,7 +3,7 @@
 # Windows Forms programs' with the xunit console runner under mono in a virtual display.
 set -e
 cd "$(dirname "$0")"
-db/start.sh
+db/start.sh 3308 .db-test
 dotnet test Payroll.slnx
 dotnet build tests/Desktop.Tests
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')

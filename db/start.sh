@@ -1,10 +1,11 @@
 #!/usr/bin/env bash
-# Starts this project's own MariaDB (data in .db/, 127.0.0.1:3307) when it is not up, creates the
-# app's user and loads schema.sql and seed.sql on a new data folder. Running it again does no harm.
+# Starts this project's own MariaDB (data in .db/, 127.0.0.1:3307; the tests' one with
+# "db/start.sh 3308 .db-test") when it is not up, creates the app's user and loads schema.sql and
+# seed.sql on a new data folder. Running it again does no harm.
 set -e
 cd "$(dirname "$0")/.."
-data="$PWD/.db"
-port=3307
+port=${1:-3307}
+data="$PWD/${2:-.db}"
 client() { mariadb --protocol=socket --socket="$data/mysqld.sock" -uroot "$@"; }
 if client -e "SELECT 1" >/dev/null 2>&1; then exit 0; fi
 fresh=false

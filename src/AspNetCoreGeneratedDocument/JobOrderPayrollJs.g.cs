@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.Views_Edit_JoPayrollFolder_JobOrderPayrollJs), @"mvc.1.0.view", @"/Views/Edit/JoPayrollFolder/JobOrderPayrollJs.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {
@@ -113,7 +114,7 @@ namespace AspNetCoreGeneratedDocument
 "                    year: year\r\n" +
 "                },\r\n" +
 "                success: function(output){\r\n" +
-"                    $('#jo_working_days').val(output.days);\r\n" +
+"                    $('#jo_working_days').val(output.wd);\r\n" +
 "                }\r\n" +
 "            })\r\n" +
 "        });\r\n" +

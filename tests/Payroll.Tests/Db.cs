@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -12,6 +13,9 @@ namespace Payroll.Tests;
 /// </summary>
 public class App : WebApplicationFactory<Program>
 {
+    protected override void ConfigureWebHost(IWebHostBuilder builder) =>
+        builder.UseSetting("ConnectionStrings:LiveConnection", "Server=127.0.0.1;Port=3308;User ID=payroll;Password=payroll;Allow User Variables=true");
+
     private static int counter;
 
     public IDbContext Db() => Services.CreateScope().ServiceProvider.GetRequiredService<IDbContext>();
