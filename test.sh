@@ -3,6 +3,9 @@
 # Windows Forms programs' with the xunit console runner under mono in a virtual display.
 set -e
 cd "$(dirname "$0")"
+# The tests' own MariaDB starts anew each run.
+mariadb-admin --socket=.db-test/mysqld.sock -uroot shutdown 2>/dev/null || true
+rm -rf .db-test
 db/start.sh 3308 .db-test
 dotnet test Payroll.slnx
 dotnet build tests/Desktop.Tests

@@ -44,18 +44,19 @@ public static class Web
         var form = Regex.Match(html, selector == "form" ? "<form[^>]*>(.*?)</form>" : $"<form[^>]*id=\"{selector}\"[^>]*>(.*?)</form>", RegexOptions.Singleline);
         Assert.True(form.Success, $"no form {selector}");
         var fields = new List<KeyValuePair<string, string>>();
-        foreach (Match tag in Regex.Matches(form.Groups[1].Value, "<(input|select)([^>]*)>(?:(.*?)</select>)?", RegexOptions.Singleline))
+        foreach (Match tag in Regex.Matches(form.Groups[1].Value, "<input([^>]*)>|<select([^>]*)>(.*?)</select>", RegexOptions.Singleline))
         {
             string? Attr(string text, string name) => Regex.Match(text, $"\\b{name}=\"([^\"]*)\"") is { Success: true } m ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
-            var name = Attr(tag.Groups[2].Value, "name");
+            var input = tag.Groups[1].Value;
+            var name = Attr(tag.Groups[1].Success ? input : tag.Groups[2].Value, "name");
             if (name == null) continue;
-            if (tag.Groups[1].Value == "select")
+            if (!tag.Groups[1].Success)
             {
                 var option = Regex.Match(tag.Groups[3].Value, "<option[^>]*selected[^>]*>");
                 fields.Add(new(name, option.Success ? Attr(option.Value, "value") ?? "" : ""));
             }
-            else if (Attr(tag.Groups[2].Value, "type") is not ("checkbox" or "radio") || tag.Groups[2].Value.Contains("checked"))
-                fields.Add(new(name, Attr(tag.Groups[2].Value, "value") ?? ""));
+            else if (Attr(input, "type") is not ("checkbox" or "radio") || input.Contains("checked"))
+                fields.Add(new(name, Attr(input, "value") ?? ""));
         }
         return fields;
     }
