@@ -7,6 +7,7 @@ cd "$(dirname "$0")"
 mariadb-admin --socket=.db-test/mysqld.sock -uroot shutdown 2>/dev/null || true
 rm -rf .db-test
 db/start.sh 3308 .db-test
+trap 'mariadb-admin --socket=.db-test/mysqld.sock -uroot shutdown' EXIT
 dotnet test Payroll.slnx
 dotnet build tests/Desktop.Tests
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
