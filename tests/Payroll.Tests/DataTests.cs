@@ -330,13 +330,16 @@ public class DataTests(App app)
     {
         var charge = App.Unique("SC");
         var userid = await app.Employee("Job Order", charge, 18000, disbursement: "CASH");
-        var month = App.Month();
+        var month = new DateTime(App.Month().Year, 3, 1);
+        var june = month.AddMonths(3);
         Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, false, month));
         Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, true, month));
+        Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, true, june));
         Assert.False(await db.GenerateJoPayrollBySalaryCharge("CASH", App.Unique("none"), false, month));
 
         var periods = (await db.JoComputablesList(userid)).OrderBy(p => p.StartDate).ToList();
-        Assert.Equal(new[] { month, month.AddDays(15) }, periods.Select(p => p.StartDate));
+        Assert.Equal(new[] { month, month.AddDays(15), june.AddDays(15), june.AddDays(23) }, periods.Select(p => p.StartDate));
+        Assert.Equal(june.AddDays(29), periods[3].EndDate);
         Assert.Equal(18000d, (await db.JobOrderPayroll(userid, periods[0].Id)).Employee.Salary);
     }
 

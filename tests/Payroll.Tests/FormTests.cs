@@ -173,7 +173,7 @@ public class FormTests(App app)
         var charge = App.Unique("SC");
         var userid = await app.Employee("Job Order", charge, 18000, disbursement: "CASH");
         var admin = await app.Admin();
-        var month = App.Month();
+        var month = new DateTime(App.Month().Year, 3, 1);
         var answer = await admin.Submit($"/Edit/GenerateJoPayroll?type=CASH&salaryCharge={charge}", "generate_jo_payroll_form",
             ("month", month.Month.ToString()), ("year", month.Year.ToString()), ("range", "true"));
         Assert.True(answer.GetProperty("success").GetBoolean());
