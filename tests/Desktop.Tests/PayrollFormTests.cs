@@ -22,6 +22,12 @@ namespace Desktop.Tests
             Get<CheckBox>(form, "cbOnPayroll").Checked = onPayroll;
         }
 
+        static void Add(payrollForm form, string first, string wage, bool onPayroll)
+        {
+            Fill(form, first, wage, onPayroll);
+            Get<Button>(form, "btnAddEmployee").PerformClick();
+        }
+
         static void Click(Control control) =>
             typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { System.EventArgs.Empty });
 
@@ -31,10 +37,8 @@ namespace Desktop.Tests
             using (var form = new payrollForm())
             {
                 form.Show();
-                Fill(form, "anna", "20", true);
-                Get<Button>(form, "btnAddEmployee").PerformClick();
-                Fill(form, "bob", "15", false);
-                Get<Button>(form, "btnAddEmployee").PerformClick();
+                Add(form, "anna", "20", true);
+                Add(form, "bob", "15", false);
                 Assert.Equal(new object[] { "Anna Smith", "Bob Smith" }, new System.Collections.ArrayList(Get<ListBox>(form, "lstEmployeeInfo").Items).ToArray());
                 Assert.Equal("", Get<TextBox>(form, "txtFName").Text);
 
@@ -74,12 +78,9 @@ namespace Desktop.Tests
             using (var form = new payrollForm())
             {
                 form.Show();
-                Fill(form, "anna", "20", true);
-                Get<Button>(form, "btnAddEmployee").PerformClick();
-                Fill(form, "bob", "15", false);
-                Get<Button>(form, "btnAddEmployee").PerformClick();
-                Fill(form, "carl", "10", true);
-                Get<Button>(form, "btnAddEmployee").PerformClick();
+                Add(form, "anna", "20", true);
+                Add(form, "bob", "15", false);
+                Add(form, "carl", "10", true);
 
                 Answering(() => Get<Button>(form, "btnPayEmployee").PerformClick(), "37.5", "abc");
 

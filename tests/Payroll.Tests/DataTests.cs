@@ -18,6 +18,15 @@ public class DataTests(App app)
 
     private async Task<int> Id(string sql, params (string, object?)[] values) => Convert.ToInt(await app.Sql(sql, values));
 
+    /// <summary>Saves the employee's new regular payroll for the month; returns its id.</summary>
+    private async Task<int> SavePayroll(string userid, DateTime month)
+    {
+        var payroll = await db.RegularPayroll(userid);
+        (payroll.Month, payroll.Year) = (month.Month, month.Year);
+        await db.SaveRegularPayrollAsync(payroll);
+        return Assert.Single(await db.ComputablesList(userid, 0)).Id;
+    }
+
     [Fact]
     public async Task SignInChecksTheBcryptHashOfTheUser()
     {
@@ -237,10 +246,7 @@ public class DataTests(App app)
     {
         var userid = await app.Employee("Permanent", "MSD", 31000);
         var month = App.Month();
-        var payroll = await db.RegularPayroll(userid);
-        (payroll.Month, payroll.Year) = (month.Month, month.Year);
-        await db.SaveRegularPayrollAsync(payroll);
-        var payrollId = Assert.Single(await db.ComputablesList(userid, 0)).Id;
+        var payrollId = await SavePayroll(userid, month);
 
         foreach (var type in new[] { "CNA", "SRI", "PEI", "mid_yr", "OCA" })
         {
@@ -261,11 +267,9 @@ public class DataTests(App app)
     {
         var userid = await app.Employee("Permanent", "MSD", 31000);
         var month = App.Month();
-        var payroll = await db.RegularPayroll(userid);
-        (payroll.Month, payroll.Year) = (month.Month, month.Year);
-        await db.SaveRegularPayrollAsync(payroll);
+        var payrollId = await SavePayroll(userid, month);
         foreach (var type in new[] { "CNA", "SRI", "PEI", "mid_yr", "OCA" }) await db.GenerateBonus(type, month);
-        var saved = await db.RegularPayroll(userid, Assert.Single(await db.ComputablesList(userid, 0)).Id);
+        var saved = await db.RegularPayroll(userid, payrollId);
 
         var cna = await db.GetCNAAsync(saved.CNAModel.Id);
         (cna.CashGift, cna.CFI, cna.Remarks) = (5000, 1200.25, "ok");
@@ -394,9 +398,7 @@ public class DataTests(App app)
     {
         var regular = await app.Employee("Permanent", "MSD");
         var month = App.Month();
-        var payroll = await db.RegularPayroll(regular);
-        (payroll.Month, payroll.Year) = (month.Month, month.Year);
-        await db.SaveRegularPayrollAsync(payroll);
+        await SavePayroll(regular, month);
 
         Assert.False((await db.GetPayrollDates("Permanent")).Single(d => d.Date == month).Enabled);
         Assert.Empty(await db.GetPayrollEnabledByUserid(regular));
