@@ -146,9 +146,9 @@ namespace Payroll {
         /// Makes A String Of the Address Block (Overrides default)
         /// </summary>
         public override string ToString() {
-            // The apartment follows the street with no separator, so "12 Main St" and "4B" print
-            // as "12 Main St4B". Each of the two lines ends in CRLF.
-            string a = "Address: " + this._address + this._apt + "\r\n" + this._city + ", " + this._state + " " + this._zip + "\r\n";
+            // The apartment follows the street after a space, so "12 Main St" and "4B" print as
+            // "12 Main St 4B". Each of the two lines ends in CRLF.
+            string a = "Address: " + this._address + " " + this._apt + "\r\n" + this._city + ", " + this._state + " " + this._zip + "\r\n";
             return a;
         }
     }

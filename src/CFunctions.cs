@@ -48,9 +48,9 @@ namespace Payroll {
         // ' ===================================
         public string TitleCase(string Value) {
             string a;
-            // Needs at least one character; an empty Value throws on Substring. "mcDONALD" becomes
-            // "Mcdonald", because every letter after the first is lowered.
-            a = Value.ToUpper().Substring(0, 1) + Value.ToLower().Substring(1, (Value.Length - 1));
+            // An empty Value stays empty. "mcDONALD" becomes "Mcdonald", because every letter
+            // after the first is lowered.
+            a = Strings.UCase(Strings.Left(Value, 1)) + Strings.LCase(Strings.Mid(Value, 2));
             return a;
         }
         // ' ===================================
@@ -67,9 +67,8 @@ namespace Payroll {
             // Any length other than 2 returns false without searching.
             if (StateAbbrev.Length == 2) {
                 StateAbbrev = Strings.UCase(StateAbbrev);
-                // IndexOf matches any two adjacent characters in the list, not just whole codes,
-                // so ", " or "KA" (from "AK, AL") also return true.
-                if ((_myStateString.IndexOf(StateAbbrev) != -1)) {
+                // Only a whole code of the list matches, so ", " or "KA" (from "AK, AL") do not.
+                if ((Array.IndexOf(_myStateString.Replace(" ", "").Split(','), StateAbbrev) != -1)) {
                     a = true;
                 } else {
                     a = false;

@@ -64,6 +64,13 @@ namespace Payroll {
 		}
 
 		/// <summary>
+		/// MonoBehavior OnDestroy: removes the listener that Awake added.
+		/// </summary>
+		public void OnDestroy () {
+			GameEvents.onGUIApplicationLauncherReady.Remove (onGUIApplicationLauncherReady);
+		}
+
+		/// <summary>
 		/// MonoBehavior Update.
 		/// </summary>
 		private void Update () {
@@ -85,11 +92,11 @@ namespace Payroll {
 						// status cost nothing.
 						if(pcm.rosterStatus.Equals(ProtoCrewMember.RosterStatus.Assigned)) {
 							messageText.AppendLine(" is assigned. Cost per day= " + 1200);
-							Funding.Instance.Funds -= 1200.0;
+							if (Funding.Instance != null) Funding.Instance.Funds -= 1200.0;
 						}
 						else if(pcm.rosterStatus.Equals(ProtoCrewMember.RosterStatus.Available)) {
 							messageText.AppendLine(" is available. Cost per day= " + 600);
-							Funding.Instance.Funds -= 600.0;
+							if (Funding.Instance != null) Funding.Instance.Funds -= 600.0;
 						}
 
 					}

@@ -299,11 +299,11 @@ public class EditController : Controller
             }
         }
 
-        if (results.Any(x => x.Item1))
+        if (results.All(x => x.Item1))
         {
             return Json(new { success = true, message = "ALL BONUS SAVED SUCCESSFULLY" });
         }
-        return Json(new { success = true, message = failed.ToString() });
+        return Json(new { success = false, message = failed.ToString() });
     }
 
     #region  INCENTIVES

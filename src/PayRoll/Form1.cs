@@ -536,17 +536,17 @@ namespace PayRoll
         private string startValidation()
         {
 
-            validateFirstName();
-            validateLastName();
-            validateComboPayType();
-            validateEmpNo();
-            validateTax();
+            bool validFirstName = validateFirstName();
+            bool validLastName = validateLastName();
+            bool validPayType = validateComboPayType();
+            bool validEmpNo = validateEmpNo();
+            bool validTax = validateTax();
 
 
             // Results are written only when the name, pay type, employee number and tax all pass;
             // each call sets its own box to red or white. If any check fails, the three outputs
             // are set to tempDefault, which is never assigned in this class and so shows 0.
-            if (validateFirstName() && validateLastName() &&  validateComboPayType() && validateEmpNo() && validateTax())
+            if (validFirstName && validLastName && validPayType && validEmpNo && validTax)
             {
                 return option();
             }
@@ -598,11 +598,11 @@ namespace PayRoll
 
         private string validatePiecePay()
         {
-            validateRatePerHour();
-            validateNormalHours();
+            bool validRate = validateRatePerHour();
+            bool validHours = validateNormalHours();
 
             // Only rate per hour and normal hours are needed for plain piece pay.
-            if (validateRatePerHour() && validateNormalHours() )
+            if (validRate && validHours)
             {
                 comboBoxPayType.BackColor = Color.White;
 
@@ -627,10 +627,10 @@ namespace PayRoll
 
         private string validateSalary()
         {
-            validateRatePerHour();
-            validateNormalHours();
+            bool validRate = validateRatePerHour();
+            bool validHours = validateNormalHours();
 
-            if (validateRatePerHour() && validateNormalHours())
+            if (validRate && validHours)
             {
                 comboBoxPayType.BackColor = Color.White;
 
@@ -660,12 +660,12 @@ namespace PayRoll
 
         private string validateCommissionSalary()
         {
-            validateBaseSalary();
-            validateSaleAmount();
-            validateCommissionPercent();
+            bool validBaseSalary = validateBaseSalary();
+            bool validSaleAmount = validateSaleAmount();
+            bool validCommissionPercent = validateCommissionPercent();
 
             // All three commission inputs must parse before any result is written.
-            if (validateBaseSalary() && validateSaleAmount() && validateCommissionPercent())
+            if (validBaseSalary && validSaleAmount && validCommissionPercent)
             {
                 comboBoxPayType.BackColor = Color.White;
 
@@ -690,14 +690,14 @@ namespace PayRoll
 
         private string validatePiecePayAndOverTime()
         {
-            validateRatePerHour();
-            validateNormalHours();
-            validateOverTimeRate();
-            validateOverTimeHours();
+            bool validRate = validateRatePerHour();
+            bool validHours = validateNormalHours();
+            bool validOverTimeRate = validateOverTimeRate();
+            bool validOverTimeHours = validateOverTimeHours();
 
             // All four inputs must parse; the overtime amount box is filled as part of the
             // calculation.
-            if (validateRatePerHour() && validateNormalHours() && validateOverTimeRate() && validateOverTimeHours())
+            if (validRate && validHours && validOverTimeRate && validOverTimeHours)
             {
                 comboBoxPayType.BackColor = Color.White;
 

@@ -21,8 +21,8 @@ namespace Payroll.Repositories
         public async Task<IEnumerable<Employee>> GetBySalaryCharge(string salaryCharge)
         {
             Query.Clear();
-            // "No Salary Charge" selects rows whose salary_charge IS NULL. Any other value, null
-            // included (sent as ""), is compared for equality. The parameter is added in both
+            // "No Salary Charge" selects rows whose salary_charge is NULL or empty. Any other value,
+            // null included (sent as ""), is compared for equality. The parameter is added in both
             // cases, and the IS NULL text simply does not reference it.
             Query.AppendFormat(@"
             SELECT pi.userid, pi.fname, pi.mname, pi.lname, ds.description AS designation, 
@@ -39,7 +39,7 @@ namespace Payroll.Repositories
             AND pi.userid != 'hr_admin' 
             AND (pi.region IS NULL OR pi.region = 'region_7') 
             AND pi.job_status = 'Permanent'
-            AND pi.salary_charge {0};", (salaryCharge == "No Salary Charge") ? "IS NULL" : "= @salaryCharge");
+            AND NULLIF(pi.salary_charge, '') {0};", (salaryCharge == "No Salary Charge") ? "IS NULL" : "= @salaryCharge");
             List<Employee> employees = new List<Employee>();
             using(MySqlConnection connection = new MySqlConnection(_connectionString))
             {

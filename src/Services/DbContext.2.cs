@@ -106,8 +106,8 @@ namespace Payroll.Services
                 $"WHERE id = '{model.Id}';";
 
             // Each remittance with a positive Item becomes its own REPLACE statement, keyed by
-            // data.Id. An existing row with that key is overwritten, and a remittance whose Item
-            // has dropped to zero or below is left untouched in the table.
+            // data.Id. An existing row with that key is overwritten, and a saved remittance whose
+            // Item has dropped to zero or below is deleted.
             foreach (PropertyInfo prop in model.GetType().GetProperties())
             {
                 var t = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
@@ -118,6 +118,10 @@ namespace Payroll.Services
                     if (data.Item > 0)
                     {
                         query += $"REPLACE INTO payroll.regular_remittance VALUES ('{data.Id}','{model.Id}','{prop.Name}',{data.NoPayment},{data.NoPaid},{data.Item});";
+                    }
+                    else if (data.Id > 0)
+                    {
+                        query += $"DELETE FROM payroll.regular_remittance WHERE id = '{data.Id}';";
                     }
                 }
             }

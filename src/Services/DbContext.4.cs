@@ -150,7 +150,7 @@ namespace Payroll.Services
                             GSIS_Premium = Convert.ToDouble(reader["gsis_premium"]),
                             GSIS_GFAL = SetRemittance(Convert.ToInt(reader["gfal_id"]), Convert.ToDouble(reader["gsis_gfal"]), Convert.ToInt(reader["gsis_gfal_max"]), Convert.ToInt(reader["gsis_gfal_ctr"]), isNew),
                             GSIS_COMP = SetRemittance(Convert.ToInt(reader["comp_id"]), Convert.ToDouble(reader["gsis_comp"]), Convert.ToInt(reader["gsis_comp_max"]), Convert.ToInt(reader["gsis_comp_ctr"]), isNew),
-                            CFI = SetRemittance(Convert.ToInt(reader["cfi_id"]), Convert.ToDouble(reader["cfi"]), Convert.ToInt(reader["cfi_max"]), Convert.ToInt(reader["cfi_ctr"]), true),
+                            CFI = SetRemittance(Convert.ToInt(reader["cfi_id"]), Convert.ToDouble(reader["cfi"]), Convert.ToInt(reader["cfi_max"]), Convert.ToInt(reader["cfi_ctr"]), isNew),
                             GSIS_Consoloan = SetRemittance(Convert.ToInt(reader["consoloan_id"]), Convert.ToDouble(reader["gsis_consoloan"]), Convert.ToInt(reader["gsis_consoloan_max"]), Convert.ToInt(reader["gsis_consoloan_ctr"]), isNew),
                             GSIS_PolicyLoan = SetRemittance(Convert.ToInt(reader["poloan_id"]), Convert.ToDouble(reader["gsis_policy_loan"]), Convert.ToInt(reader["gsis_policy_loan_max"]), Convert.ToInt(reader["gsis_policy_loan_ctr"]), isNew),
                             GSIS_EML = SetRemittance(Convert.ToInt(reader["eml_id"]), Convert.ToDouble(reader["gsis_eml"]), Convert.ToInt(reader["gsis_eml_max"]), Convert.ToInt(reader["gsis_eml_ctr"]), isNew),

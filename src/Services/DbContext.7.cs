@@ -22,8 +22,8 @@ namespace Payroll.Services
             StringBuilder query = new StringBuilder();
             
             // The "No Salary Charge" label is the one GetJobOrderSalaryCharges returns for a null
-            // or empty charge, so it is turned back into IS NULL here. Any other value is matched
-            // exactly through @salaryCharge.
+            // or empty charge, so it is turned back into IS NULL here, an empty charge counting as
+            // NULL. Any other value is matched exactly through @salaryCharge.
             query.AppendFormat(@"
             SELECT pi.userid, pi.fname, pi.mname, pi.lname, ds.description AS designation, dv.description AS division,
             sc.description AS section, pi.employee_status, pi.job_status, wx.monthly_salary,
@@ -37,7 +37,7 @@ namespace Payroll.Services
             AND pi.userid != 'hr_admin' 
             AND (pi.region IS NULL OR pi.region = 'region_7') 
             AND pi.job_status = 'Job Order' 
-            AND pi.disbursement_type = @type AND pi.salary_charge {0}"
+            AND pi.disbursement_type = @type AND NULLIF(pi.salary_charge, '') {0}"
             , salaryCharge == "No Salary Charge" ? "IS NULL;" : "= @salaryCharge;");
 
             List<Employee> jobOrders = new List<Employee>();
@@ -91,15 +91,13 @@ namespace Payroll.Services
         {
             StringBuilder query = new StringBuilder();
 
-            // This filter needs region = 'region_7' exactly. The employee lists also accept a NULL
-            // region, so a worker with no region can be listed without their charge showing up
-            // here.
+            // Like the employee lists, this accepts a NULL region as well as 'region_7'.
             query.Append(@"
                 SELECT distinct pi.salary_charge
                 FROM pis.personal_information pi
                 WHERE pi.employee_status = 1 
                 AND pi.userid != 'hr_admin' 
-                AND pi.region = 'region_7'
+                AND (pi.region IS NULL OR pi.region = 'region_7')
                 AND pi.job_status = 'Job Order' 
                 AND pi.disbursement_type = @type ORDER BY salary_charge");
 
@@ -236,7 +234,7 @@ namespace Payroll.Services
                 AND pi.userid != 'hr_admin' 
                 AND (pi.region IS NULL OR pi.region = 'region_7') 
                 AND pi.job_status = 'Job Order'
-                AND pi.disbursement_type = @type AND pi.salary_charge {0}"
+                AND pi.disbursement_type = @type AND NULLIF(pi.salary_charge, '') {0}"
                 , salaryCharge == "No Salary Charge" ? "IS NULL;" : "= @salaryCharge;");
 
             List<JobOrderPayrollModel> payrolls = new List<JobOrderPayrollModel>();
@@ -281,7 +279,7 @@ namespace Payroll.Services
                                 Salary = salary,
                             },
                             Id = 0,
-                            WorkingDays = new_payroll ? WorkingDays(DateTime.Now) : reader["working_days"].ToInt(),
+                            WorkingDays = new_payroll ? x : reader["working_days"].ToInt(),
                             Year = date.Year,
                             Month = date.Month,
                             Range = range,
@@ -470,7 +468,8 @@ namespace Payroll.Services
         }
 
         /// <summary>
-        /// Lists active Job Order workers with a positive amount for one remittance type. The type
+        /// Lists active Job Order workers with a positive amount for one remittance type in the periods
+        /// that start in the date's month. The type
         /// name is also used as the result column name.
         /// </summary>
         public async Task<List<RemittancePayrollModel>> GetJoRemittanceByDateAsync(DateTime date, string remittance)
@@ -489,7 +488,7 @@ namespace Payroll.Services
                 LEFT JOIN (
 	                SELECT pay.userid, pay.start_date, pay.end_date, jr.amount as {2} FROM payroll.payroll pay
                     LEFT JOIN payroll.joborder_remittance jr ON jr.payroll_id = pay.id AND jr.remittance_type = @remittance
-                    WHERE MONTH(start_date) >= 5 AND YEAR(end_date) <= 2021)
+                    WHERE MONTH(start_date) = @month AND YEAR(start_date) = @year)
                 p ON p.userid = pi.userid
                 WHERE pi.employee_status = 1 AND pi.job_status = 'Job Order' 
                 AND pi.userid != 'hr_admin' 
@@ -505,6 +504,8 @@ namespace Payroll.Services
                 using(MySqlCommand command = new MySqlCommand(query.ToString(), connection))
                 {
                     command.Parameters.AddWithValue("@remittance", remittance ?? "");
+                    command.Parameters.AddWithValue("@month", date.Month);
+                    command.Parameters.AddWithValue("@year", date.Year);
                     DbDataReader reader = await command.ExecuteReaderAsync();
 
                     while (await reader.ReadAsync())

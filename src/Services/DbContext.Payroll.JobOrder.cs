@@ -187,7 +187,7 @@ namespace Payroll.Services
         }
         /// <summary>
         /// Remittances are written by REPLACE with their own Id. An Id of 0 inserts a new row,
-        /// while an existing Id overwrites that row.
+        /// while an existing Id overwrites that row, or deletes it when its amount is now zero.
         /// </summary>
         public async Task<(bool isSuccess, string message)> UpdateJobOrderPayrollAsync(JobOrderPayrollModel model)
         {
@@ -214,6 +214,10 @@ namespace Payroll.Services
                     if (remittance.Item > 0)
                     {
                        query += $"REPLACE INTO payroll.joborder_remittance VALUES ('{remittance.Id}','{model.Id}','{property.Name}',{remittance.NoPayment},{remittance.NoPaid},{remittance.Item});";
+                    }
+                    else if (remittance.Id > 0)
+                    {
+                       query += $"DELETE FROM payroll.joborder_remittance WHERE id = '{remittance.Id}';";
                     }
                 }
             }

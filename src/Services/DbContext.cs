@@ -35,7 +35,7 @@ namespace Payroll.Services
         /// </summary>
         private string CONNECTION_STRING { 
             get {
-                return (_hostEnv.IsDevelopment() ? _connectionStrings.LiveConnection : _connectionStrings.LiveConnection);
+                return (_hostEnv.IsDevelopment() ? _connectionStrings.LocalConnection : _connectionStrings.LiveConnection);
             } 
         }
 
@@ -143,9 +143,9 @@ namespace Payroll.Services
         public async Task<IEnumerable<Employee>?> GetRegularEmployeesBySalaryCharge(string salaryCharge)
         {
             StringBuilder query = new StringBuilder();
-            // The literal "No Salary Charge" selects employees whose salary_charge IS NULL. In
-            // that case @salaryCharge is bound but not referenced. Any other value, including an
-            // empty string, is compared with '='.
+            // The literal "No Salary Charge" selects employees whose salary_charge is NULL or
+            // empty, as GetRegularSalaryCharge labels both. In that case @salaryCharge is bound but
+            // not referenced. Any other value is compared with '=', so an empty string matches none.
             query.AppendFormat(@"
             SELECT pi.userid, pi.fname, pi.mname, pi.lname, ds.description AS designation, 
             dv.description AS division, pi.division_id,
@@ -161,7 +161,7 @@ namespace Payroll.Services
             AND pi.userid != 'hr_admin' 
             AND (pi.region IS NULL OR pi.region = 'region_7') 
             AND pi.job_status = 'Permanent'
-            AND pi.salary_charge {0};", (salaryCharge == "No Salary Charge" ? "IS NULL" : "= @salaryCharge"));
+            AND NULLIF(pi.salary_charge, '') {0};", (salaryCharge == "No Salary Charge" ? "IS NULL" : "= @salaryCharge"));
 
             List<Employee> employees = new List<Employee>();
             using (var connection = new MySqlConnection(CONNECTION_STRING))

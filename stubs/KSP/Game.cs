@@ -76,6 +76,8 @@ public class EventVoid
 
     public void Add(Action handler) => handlers.Add(handler);
 
+    public void Remove(Action handler) => handlers.Remove(handler);
+
     public void Fire()
     {
         foreach (var handler in handlers.ToArray()) handler();

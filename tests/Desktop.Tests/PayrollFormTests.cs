@@ -100,6 +100,7 @@ namespace Desktop.Tests
             Assert.False(functions.IsUSState("XX"));
             Assert.False(functions.IsUSState("MAS"));
             Assert.Equal("Mcdonald", functions.TitleCase("mcDONALD"));
+            Assert.Equal("", functions.TitleCase(""));
         }
 
         [Fact]
@@ -128,7 +129,7 @@ namespace Desktop.Tests
             var address = new CAddress("12 Main St", "4B", "Boston", "MA", "02118");
             address.ApartmentNo = "";
             address.City = "";
-            Assert.Equal("Address: 12 Main St4B\r\nBoston, MA 02118\r\n", address.ToString());
+            Assert.Equal("Address: 12 Main St 4B\r\nBoston, MA 02118\r\n", address.ToString());
         }
     }
 }

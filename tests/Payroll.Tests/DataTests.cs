@@ -50,6 +50,8 @@ public class DataTests(App app)
         var charge = App.Unique("SC");
         var regular = await app.Employee("Permanent", charge, 25000);
         var noCharge = await app.Employee("Permanent", null);
+        var emptyCharge = await app.Employee("Permanent", "");
+        var emptyJobOrder = await app.Employee("Job Order", "", disbursement: "CASH");
         var jobOrder = await app.Employee("Job Order", charge, disbursement: "CASH");
         await app.Employee("Job Order", charge, disbursement: "ATM");
 
@@ -58,6 +60,9 @@ public class DataTests(App app)
         Assert.Equal(25000, regulars[0].Salary);
         Assert.Contains(charge, await db.GetRegularSalaryCharge());
         Assert.Contains(noCharge, (await db.GetRegularEmployeesBySalaryCharge("No Salary Charge"))!.Select(e => e.UserId));
+        Assert.Contains(emptyCharge, (await db.GetRegularEmployeesBySalaryCharge("No Salary Charge"))!.Select(e => e.UserId));
+        Assert.Contains(emptyJobOrder, (await db.GetJobOrderEmployeesByDisbursement("CASH", "No Salary Charge")).Select(e => e.UserId));
+        Assert.Contains(emptyJobOrder, (await ((DbContext)db).GetJoPayrollsBySalaryCharge("CASH", "No Salary Charge", false, App.Month())).Select(p => p.Employee.UserId));
 
         Assert.Equal(jobOrder, Assert.Single(await db.GetJobOrderEmployeesByDisbursement("CASH", charge)).UserId);
         Assert.Contains(charge, await db.GetJobOrderSalaryCharges("CASH"));
@@ -77,6 +82,7 @@ public class DataTests(App app)
         draft.HWMPC.Item = 500;
         draft.HWMPC.NoPayment = 10;
         draft.HWMPC.NoPaid = 1;
+        draft.SIMC.Item = 50;
         draft.Remarks = "it's saved";
         Assert.True((await db.SaveRegularPayrollAsync(draft)).Item1);
         Assert.False((await db.SaveRegularPayrollAsync(draft)).Item1);
@@ -90,9 +96,10 @@ public class DataTests(App app)
         saved.PERA = 2500;
         saved.HWMPC.Item = 600;
         saved.DBP.Item = 100;
+        saved.SIMC.Item = 0;
         Assert.True((await db.UpdateRegularPayrollAsync(saved)).Item1);
         var updated = await db.RegularPayroll(userid, id);
-        Assert.Equal((2500d, 600d, 100d), (updated.PERA, updated.HWMPC.Item, updated.DBP.Item));
+        Assert.Equal((2500d, 600d, 100d, 0d), (updated.PERA, updated.HWMPC.Item, updated.DBP.Item, updated.SIMC.Item));
 
         var next = await db.RegularPayroll(userid);
         Assert.Equal((0, 2, 2500d), (next.Id, next.HWMPC.NoPaid, next.PERA));
@@ -220,6 +227,8 @@ public class DataTests(App app)
         latest.PERA = 2000;
         latest.GSIS_MPL.Item = 1000;
         latest.GSIS_MPL.NoPayment = 3;
+        latest.CFI.Item = 100;
+        latest.CFI.NoPayment = 3;
         await db.SaveRegularPayrollAsync(latest);
         var rata = (await db.Rata(userid))!;
         rata.RA = 4000;
@@ -237,6 +246,7 @@ public class DataTests(App app)
             Assert.Contains(await db.ComputablesList(userid, option), c => c.Month == month.Month && c.Year == month.Year);
         var generated = Assert.Single(await db.GetSavedRegularPayrollBySalaryCharge(charge, month));
         Assert.Equal((2000d, 1000d, 1), (generated.PERA, generated.GSIS_MPL.Item, generated.GSIS_MPL.NoPaid));
+        Assert.Equal(1, Assert.Single(await ((DbContext)db).GetPayrollsBySalaryCharge(charge, month)).CFI.NoPaid);
         var ratas = await db.ComputablesList(userid, 5);
         Assert.Equal(4000d, (await db.Rata(userid, ratas.Single(r => r.Year == month.Year).Id))!.RA);
     }
@@ -321,12 +331,15 @@ public class DataTests(App app)
         Assert.True(second.Range);
         Assert.Equal((month.AddDays(15), 300d), (second.StartDate, second.GSIS.Item));
         Assert.Equal(draft.AbsentDays, second.AbsentDays);
+        var gsis = (await ((DbContext)db).GetJoRemittanceByDateAsync(month, "GSIS")).Where(r => r.Employee.Lname == userid);
+        Assert.Equal(new[] { 300d, 300d }, gsis.Select(r => r.Amount));
 
         second.EWT = 150;
         second.SSS.Item = 400;
+        second.GSIS.Item = 0;
         Assert.True((await db.UpdateJobOrderPayrollAsync(second)).isSuccess);
         var updated = await db.JobOrderPayroll(userid, periods[1].Id);
-        Assert.Equal((150d, 400d), (updated.EWT, updated.SSS.Item));
+        Assert.Equal((150d, 400d, 0d), (updated.EWT, updated.SSS.Item, updated.GSIS.Item));
     }
 
     [Fact]
@@ -334,8 +347,8 @@ public class DataTests(App app)
     {
         var charge = App.Unique("SC");
         var userid = await app.Employee("Job Order", charge, 18000, disbursement: "CASH");
-        var month = new DateTime(App.Month().Year, 3, 1);
-        var june = month.AddMonths(3);
+        var month = new DateTime(App.Month().Year, 2, 1);
+        var june = month.AddMonths(4);
         Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, false, month));
         Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, true, month));
         Assert.True(await db.GenerateJoPayrollBySalaryCharge("CASH", charge, true, june));
@@ -344,7 +357,8 @@ public class DataTests(App app)
         var periods = (await db.JoComputablesList(userid)).OrderBy(p => p.StartDate).ToList();
         Assert.Equal(new[] { month, month.AddDays(15), june.AddDays(15), june.AddDays(23) }, periods.Select(p => p.StartDate));
         Assert.Equal(june.AddDays(29), periods[3].EndDate);
-        Assert.Equal(18000d, (await db.JobOrderPayroll(userid, periods[0].Id)).Employee.Salary);
+        var first = await db.JobOrderPayroll(userid, periods[0].Id);
+        Assert.Equal((18000d, db.WorkingDays(month)), (first.Employee.Salary, first.WorkingDays));
     }
 
     [Fact]

@@ -8,19 +8,20 @@ using Payroll.Services;
 namespace Payroll.Tests;
 
 /// <summary>
-/// The app as Program.cs joins it, on the project's MariaDB (db/start.sh), and the rows each test
-/// makes for itself: its own users, salary charges and far-off months, so tests never meet.
+/// The app as Program.cs joins it, in the Development environment, on the MariaDB that
+/// appsettings.Development.json names (db/start.sh 3308); the live connection leads nowhere. Each
+/// test makes its own rows: its own users, salary charges and far-off months, so tests never meet.
 /// </summary>
 public class App : WebApplicationFactory<Program>
 {
     protected override void ConfigureWebHost(IWebHostBuilder builder) =>
-        builder.UseSetting("ConnectionStrings:LiveConnection", "Server=127.0.0.1;Port=3308;User ID=payroll;Password=payroll;Allow User Variables=true");
+        builder.UseSetting("ConnectionStrings:LiveConnection", "Server=127.0.0.1;Port=1;User ID=live");
 
     private static int counter;
 
     public IDbContext Db() => Services.CreateScope().ServiceProvider.GetRequiredService<IDbContext>();
 
-    public string ConnectionString => Services.GetRequiredService<IConfiguration>()["ConnectionStrings:LiveConnection"]!;
+    public string ConnectionString => Services.GetRequiredService<IConfiguration>()["ConnectionStrings:LocalConnection"]!;
 
     public static string Unique(string prefix) => $"{prefix}{Environment.ProcessId % 10000}-{Interlocked.Increment(ref counter)}-{Random.Shared.Next(100000)}";
 

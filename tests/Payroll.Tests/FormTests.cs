@@ -130,6 +130,10 @@ public class FormTests(App app)
         Set(form, "year", month.Year.ToString());
         foreach (var type in new[] { "CNA", "SRI", "PEI", "mid_yr", "OCA" }) form.Add(new("types", type));
         Assert.Equal("ALL BONUS SAVED SUCCESSFULLY", (await admin.PostJson("/Edit/GenerateBonus", form)).GetProperty("message").GetString());
+        form.Add(new("types", "phic_share"));
+        var again = await admin.PostJson("/Edit/GenerateBonus", form);
+        Assert.False(again.GetProperty("success").GetBoolean());
+        Assert.Contains("No Bonus generated for CNA.", again.GetProperty("message").GetString());
 
         var payroll = await admin.GetStringAsync($"/Edit/RegularPayroll?userid={userid}&id={payrollId}");
         string Id(string table) => System.Text.RegularExpressions.Regex.Match(payroll, $"/Edit/{table}\\?id=(\\d+)").Groups[1].Value;

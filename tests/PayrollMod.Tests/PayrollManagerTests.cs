@@ -13,7 +13,7 @@ public class PayrollManagerTests
         HighLogic.LoadedSceneHasPlanetarium = true;
         GameSettings.KERBIN_TIME = false;
         Planetarium.UniversalTime = 0;
-        Funding.Instance.Funds = 10000;
+        Funding.Instance = new Funding { Funds = 10000 };
         MessageSystem.Instance.Messages.Clear();
         ApplicationLauncher.Instance.Buttons.Clear();
         GameEvents.onGUIApplicationLauncherReady = new EventVoid();
@@ -55,6 +55,18 @@ public class PayrollManagerTests
         Assert.Contains("Jeb is assigned. Cost per day= 1200", message.text);
         Assert.Contains("Bill is available. Cost per day= 600", message.text);
         Assert.Contains("Val", message.text);
+    }
+
+    [Fact]
+    public void ASandboxGameHasNoFundingAndTheWagesAreStillListed()
+    {
+        HighLogic.CurrentGame.CrewRoster.Crew.Add(new ProtoCrewMember("Jeb", Assigned));
+        Funding.Instance = null;
+        var manager = Load();
+
+        Frame(manager, 86400);
+
+        Assert.Contains("Jeb is assigned", Assert.Single(MessageSystem.Instance.Messages).text);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ namespace Payroll.PDFEZ.Properties
         {
             {0,"center"}, {1,"end" }, {2, "justify" }, {3, "left" }, {4, "right" }, {5, "start" }
         ,
-            {6,"inherit" }, {7, "initial"}, {8, "undset" }
+            {6,"inherit" }, {7, "initial"}, {8, "unset" }
         };
         /// <summary>
         /// Codes 10 and 11 hold multi-value border-style: four values set top, right, bottom, left,

@@ -6,5 +6,6 @@ namespace Payroll.Services.Config
     public class ConnectionStrings
     {
         public string LiveConnection { get; set; }
+        public string LocalConnection { get; set; }
     }
 }
