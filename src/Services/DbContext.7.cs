@@ -468,9 +468,9 @@ namespace Payroll.Services
         }
 
         /// <summary>
-        /// Lists active Job Order workers with a positive amount for one remittance type in the periods
-        /// that start in the date's month. The type
+        /// Lists active Job Order workers with a positive amount for one remittance type. The type
         /// name is also used as the result column name.
+        /// Only periods that start in the date's month are read.
         /// </summary>
         public async Task<List<RemittancePayrollModel>> GetJoRemittanceByDateAsync(DateTime date, string remittance)
         {
