@@ -100,8 +100,7 @@ namespace Payroll {
 						}
 
 					}
-					string message = messageText.ToString();
-					MessageSystem.Message m = new MessageSystem.Message("Paid wages", message  , MessageSystemButton.MessageButtonColor.YELLOW, MessageSystemButton.ButtonIcons.ALERT);
+					MessageSystem.Message m = new MessageSystem.Message("Paid wages", messageText.ToString(), MessageSystemButton.MessageButtonColor.YELLOW, MessageSystemButton.ButtonIcons.ALERT);
 					MessageSystem.Instance.AddMessage(m);
 				}
 			}
@@ -115,7 +114,7 @@ namespace Payroll {
 			if (button == null) {
 				button = ApplicationLauncher.Instance.AddModApplication (
 					           onAppLauncherToggleOn,
-					           onAppLauncherToggleOf,
+					           onAppLauncherToggleOff,
 					           onAppLauncherHover,
 					           onAppLauncherHoverOut,
 					           onAppLauncherEnable,
@@ -136,7 +135,7 @@ namespace Payroll {
 		/// <summary>
 		/// Method to execute when the button toggled off.
 		/// </summary>
-		private void onAppLauncherToggleOf () {
+		private void onAppLauncherToggleOff () {
 			print ("Toggled off");
 		}
 
