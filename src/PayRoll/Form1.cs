@@ -194,7 +194,7 @@ namespace PayRoll
         }
 
         // firstLastNameValidation passed as a string type argument and returns TRUE or FALSE
-        private bool valiadateFirstLastName(string name)
+        private bool validateFirstLastName(string name)
         {
             // The whole text must match because the pattern is anchored at both ends.
             return pattern.IsMatch(name);
@@ -222,8 +222,8 @@ namespace PayRoll
         private bool dataValidation_First_Name()
         {
             // Toast message added to validation to enhance the user experience.
-            // Makes use of TRUE or FASLE.
-            if (!valiadateFirstLastName(textBoxFirstName.Text))
+            // Makes use of TRUE or FALSE.
+            if (!validateFirstLastName(textBoxFirstName.Text))
             {
                 MessageBox.Show("Please enter a valid First Name...");
                 // Red marks the failing box; it turns white again on the next successful check.
@@ -244,8 +244,8 @@ namespace PayRoll
         private bool dataValidation_Last_Name()
         {
             // Toast message added to validation to enhance the user experience.
-            // Makes use of TRUE or FASLE.
-            if (valiadateFirstLastName(textBoxLastName.Text))
+            // Makes use of TRUE or FALSE.
+            if (validateFirstLastName(textBoxLastName.Text))
             {
                 last_Name = textBoxLastName.Text;
                 textBoxLastName.BackColor = Color.White;
