@@ -148,8 +148,7 @@ namespace Payroll {
         public override string ToString() {
             // The apartment follows the street after a space, so "12 Main St" and "4B" print as
             // "12 Main St 4B". Each of the two lines ends in CRLF.
-            string a = "Address: " + this._address + " " + this._apt + "\r\n" + this._city + ", " + this._state + " " + this._zip + "\r\n";
-            return a;
+            return "Address: " + this._address + " " + this._apt + "\r\n" + this._city + ", " + this._state + " " + this._zip + "\r\n";
         }
     }
 }

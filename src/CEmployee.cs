@@ -93,7 +93,7 @@ namespace Payroll {
             if (_onPayroll) {
                 // Wage is a whole number, and hours go through decimal to avoid float rounding in
                 // the product: 15 x 37.5 = 562.5. An employee who is not on payroll always gets 0.
-                a = (decimal)_wage * (decimal)_hoursWorked;
+                a = _wage * (decimal)_hoursWorked;
             }
             return a;
         }

@@ -47,11 +47,9 @@ namespace Payroll {
         // ' Returns : String
         // ' ===================================
         public string TitleCase(string Value) {
-            string a;
             // An empty Value stays empty. "mcDONALD" becomes "Mcdonald", because every letter
             // after the first is lowered.
-            a = Strings.UCase(Strings.Left(Value, 1)) + Strings.LCase(Strings.Mid(Value, 2));
-            return a;
+            return Strings.UCase(Strings.Left(Value, 1)) + Strings.LCase(Strings.Mid(Value, 2));
         }
         // ' ===================================
         // '       Is US State?
