@@ -14,9 +14,9 @@ namespace Payroll.Repositories
     {
         private readonly string _connectionString;
         private StringBuilder Query = new StringBuilder();
-        public RegularEmployeeRepository(string connectionStrings)
+        public RegularEmployeeRepository(string connectionString)
         {
-            _connectionString = connectionStrings;
+            _connectionString = connectionString;
         }
         public async Task<IEnumerable<Employee>> GetBySalaryCharge(string salaryCharge)
         {

@@ -333,7 +333,7 @@ namespace Payroll.Services
             using (MySqlConnection connection = new MySqlConnection(CONNECTION_STRING))
             {
                 await connection.OpenAsync();
-                using (MySqlCommand command = new MySqlCommand(query.ToString(), connection))
+                using (MySqlCommand command = new MySqlCommand(query, connection))
                 {
                     command.Parameters.AddWithValue("@userid", userid);
                     var reader = await command.ExecuteReaderAsync();
@@ -492,8 +492,7 @@ namespace Payroll.Services
             // statement. The result reports only whether the statement ran, as returned by
             // ExecuteQueryBoolResponseAsync.
             string query = "DELETE FROM payroll.employee_cellphone_rata WHERE userid = '" + EscapeSql(userid) + "'";
-            var response = await this.ExecuteQueryBoolResponseAsync(query);
-            return response;
+            return await this.ExecuteQueryBoolResponseAsync(query);
         }
         public async Task<bool> AddCellphoneRataAsync(string userid)
         {
@@ -502,8 +501,7 @@ namespace Payroll.Services
             // instead of failing. Values are positional, so they must follow the table's column
             // order.
             string query = "REPLACE INTO payroll.employee_cellphone_rata VALUES ('0', '" + EscapeSql(userid) + "', 1, 1)";
-            var response = await this.ExecuteQueryBoolResponseAsync(query);
-            return response;
+            return await this.ExecuteQueryBoolResponseAsync(query);
         }
 
 
@@ -580,14 +578,13 @@ namespace Payroll.Services
         public async Task<bool> SetEnabledDate(EnableViewModel model)
         {
             // The flag is written as 1 or 0 so that the column holds a plain integer.
-            int x = model.Range ? 1 : 0;
+            int range = model.Range ? 1 : 0;
             // The values are positional: view_date, range, then job_status. This order is the one
             // GetEnabledYears reads by name, so any change to the table's column order must be
             // matched here. The job status is escaped and the date is formatted by the project's
             // Convert helper.
-            var query = $"INSERT INTO payroll.enable_view VALUES ('{Convert.ToDbDatetime(model.Date)}', {x},'{EscapeSql(model.JobStatus)}')";
-            var response = await ExecuteQueryBoolResponseAsync(query);
-            return response;
+            var query = $"INSERT INTO payroll.enable_view VALUES ('{Convert.ToDbDatetime(model.Date)}', {range},'{EscapeSql(model.JobStatus)}')";
+            return await ExecuteQueryBoolResponseAsync(query);
         }
         public async Task<bool> DisableDate(EnableViewModel model)
         {
@@ -608,8 +605,7 @@ namespace Payroll.Services
                 // above. Without it, the AND would run into the previous condition.
                 query.Append($"AND range = {model.Range}");
             }
-            var response = await ExecuteQueryBoolResponseAsync(query.ToString());
-            return response;
+            return await ExecuteQueryBoolResponseAsync(query.ToString());
         }
     }
 }

@@ -85,8 +85,8 @@ namespace Payroll.Services
         /// </summary>
         public async Task UpdateEmployeeSalary(double salary, string userid, string tranch, string grade, string step)
         {
-            string strStep = $"{tranch} | {grade}-{step}";
-            string query = $"UPDATE pis.work_experience SET monthly_salary = '{salary}', salary_grade = '{MySqlHelper.EscapeString(strStep)}' WHERE userid = '{MySqlHelper.EscapeString(userid ?? "")}' AND date_to = 'Present'";
+            string salaryGrade = $"{tranch} | {grade}-{step}";
+            string query = $"UPDATE pis.work_experience SET monthly_salary = '{salary}', salary_grade = '{MySqlHelper.EscapeString(salaryGrade)}' WHERE userid = '{MySqlHelper.EscapeString(userid ?? "")}' AND date_to = 'Present'";
             Console.WriteLine(await ExecuteQueryStringResponseAsync(query));
         }
         public async Task Log(string message, string user)
@@ -104,8 +104,7 @@ namespace Payroll.Services
         {
             string query = $"DELETE FROM payroll.{(jobStatus == "jo" ? "joborder_remittance": "regular_remittance")} WHERE id = {id}";
             Console.WriteLine(query);
-            bool result = await ExecuteQueryBoolResponseAsync(query);
-            return result;
+            return await ExecuteQueryBoolResponseAsync(query);
         }
         private async Task ExecuteQueryAsync(string query)
         {
@@ -136,9 +135,8 @@ namespace Payroll.Services
                         await command.ExecuteNonQueryAsync();
                         result = true;
                     } 
-                    catch(Exception ex)
+                    catch(Exception)
                     {
-                        _ = ex.InnerException;
                         result = false;
                     }
                 }
@@ -165,7 +163,6 @@ namespace Payroll.Services
                     }
                     catch (Exception ex)
                     {
-                        _ = ex.InnerException;
                         response = "Query failed \t\r\n" + ex.Message;
                     }
                 }
@@ -220,12 +217,11 @@ namespace Payroll.Services
                     try
                     {
                         var response = await command.ExecuteNonQueryAsync();
-                        result = (response > 0) ? true : false;
+                        result = response > 0;
                         message = (result) ? message : "DUPLICATE ENTRY";
                     }
                     catch (Exception ex)
                     {
-                        _ = ex.InnerException;
                         message = ex.Message;
                         result = false;
                     }
@@ -314,7 +310,7 @@ namespace Payroll.Services
             {
                 weeks -= 1;
             }
-            if((int)start.DayOfWeek == 0) 
+            if(start.DayOfWeek == DayOfWeek.Sunday) 
             {
                 weeks-= 1;
             }
@@ -395,9 +391,9 @@ namespace Payroll.Services
         private List<SalaryModel> NewSalaries(int ctr)
         {
             List<SalaryModel> salaries = new List<SalaryModel>();
-            for(int a = 1; a <= ctr; a++)
+            for(int index = 1; index <= ctr; index++)
             {
-                salaries.Add(new SalaryModel { Index = a, Salary = 0 });
+                salaries.Add(new SalaryModel { Index = index, Salary = 0 });
             }
             return salaries;
         }

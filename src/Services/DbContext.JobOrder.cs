@@ -143,7 +143,7 @@ namespace Payroll.Services
             using (MySqlConnection connection = new MySqlConnection(CONNECTION_STRING))
             {
                 await connection.OpenAsync();
-                using (MySqlCommand command = new MySqlCommand(query.ToString(), connection))
+                using (MySqlCommand command = new MySqlCommand(query, connection))
                 {
                     command.Parameters.AddWithValue("@userid", useriId ?? "");
                     DbDataReader reader = await command.ExecuteReaderAsync();
@@ -238,7 +238,7 @@ namespace Payroll.Services
                 , salaryCharge == "No Salary Charge" ? "IS NULL;" : "= @salaryCharge;");
 
             List<JobOrderPayrollModel> payrolls = new List<JobOrderPayrollModel>();
-            int x = WorkingDays(date);
+            int workingDays = WorkingDays(date);
             using (MySqlConnection connection = new MySqlConnection(CONNECTION_STRING))
             {
                 await connection.OpenAsync();
@@ -279,7 +279,7 @@ namespace Payroll.Services
                                 Salary = salary,
                             },
                             Id = 0,
-                            WorkingDays = new_payroll ? x : reader["working_days"].ToInt(),
+                            WorkingDays = new_payroll ? workingDays : reader["working_days"].ToInt(),
                             Year = date.Year,
                             Month = date.Month,
                             Range = range,
@@ -353,7 +353,7 @@ namespace Payroll.Services
                 await SaveJobOrderPayrollAsync(payroll);
 
             }
-            return (payrolls.Count() > 0) ? true : false;
+            return payrolls.Count() > 0;
         }
 
         /// <summary>

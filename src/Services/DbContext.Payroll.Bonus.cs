@@ -34,7 +34,7 @@ namespace Payroll.Services
             using (MySqlConnection connection = new MySqlConnection(CONNECTION_STRING))
             {
                 await connection.OpenAsync();
-                using (MySqlCommand command = new MySqlCommand(query.ToString(), connection))
+                using (MySqlCommand command = new MySqlCommand(query, connection))
                 using (DbDataReader reader = await command.ExecuteReaderAsync())
                     while (await reader.ReadAsync())
                     {
@@ -64,14 +64,14 @@ namespace Payroll.Services
                         INSERT INTO payroll.cna (id, payroll_id, amount, cash_gift, hwmpc_loan, cfi, sun_globe_bill, other_receivables, remarks)
                         SELECT 0, id, '{0}', 0, 0, 0, 0, 0, '' FROM payroll.regular_payroll p
                         WHERE p.month = {1} AND p.year = {2} AND 
-                        NOT EXISTS (SELECT * FROM payroll.cna WHERE payroll_id = p.id);", (object)Constants.Bonuses[type], date.Month, date.Year);
+                        NOT EXISTS (SELECT * FROM payroll.cna WHERE payroll_id = p.id);", Constants.Bonuses[type], date.Month, date.Year);
                     break;
                 case "SRI":
                     query.AppendFormat(@"
                         INSERT INTO payroll.sri (id, payroll_id, amount, remarks)
                         SELECT 0, id, '{0}', '' FROM payroll.regular_payroll p
                         WHERE p.month = {1} AND p.year = {2} AND 
-                        NOT EXISTS (SELECT * FROM payroll.sri WHERE payroll_id = p.id);", (object)Constants.Bonuses[type], date.Month, date.Year);
+                        NOT EXISTS (SELECT * FROM payroll.sri WHERE payroll_id = p.id);", Constants.Bonuses[type], date.Month, date.Year);
 
                     break;
                 case "PEI":
@@ -79,7 +79,7 @@ namespace Payroll.Services
                         INSERT INTO payroll.pei (id, payroll_id, amount, tax, remarks)
                         SELECT 0, id, '{0}', 0, '' FROM payroll.regular_payroll p
                         WHERE p.month = {1} AND p.year = {2} AND 
-                        NOT EXISTS (SELECT * FROM payroll.pei WHERE payroll_id = p.id);", (object)Constants.Bonuses[type], date.Month, date.Year);
+                        NOT EXISTS (SELECT * FROM payroll.pei WHERE payroll_id = p.id);", Constants.Bonuses[type], date.Month, date.Year);
                     break;
                 // The amount is the monthly_salary of the work_experience row whose date_to is
                 // 'Present'. The left join gives NULL when there is none, and more than one such
@@ -104,8 +104,7 @@ namespace Payroll.Services
                     break;
             }
 
-            QueryResult response = await ExecuteQueryAsync(query.ToString(), $"{type} bonus saved");
-            return response;
+            return await ExecuteQueryAsync(query.ToString(), $"{type} bonus saved");
 
         }
 
@@ -119,8 +118,7 @@ namespace Payroll.Services
                 throw new ArgumentException($"Unknown bonus type: {type}", nameof(type));
             Query.Clear();
             Query.Append($"delete from payroll.`{type.Replace("`", "``")}` where id = {id};");
-            QueryResult response = await ExecuteQueryAsync(Query.ToString(), $"Bonus deleted");
-            return response;
+            return await ExecuteQueryAsync(Query.ToString(), $"Bonus deleted");
         }
 
         /// <summary>
@@ -167,8 +165,7 @@ namespace Payroll.Services
                                                          $"'{model.OtherReceivable}', '{model.HearHo}' , '{EscapeSql(model.Remarks)}' " +
                                                          $"FROM (SELECT 1) AS dummytable " +
                                                          $"WHERE NOT EXISTS(SELECT * FROM payroll.cna WHERE payroll_id = '{model.PayrollId}');";
-            QueryResult response = await ExecuteQueryAsync(query, "CNA BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query, "CNA BONUS SAVED");
         }
         /// <summary>
         /// Doubles are formatted with the current culture; under a comma-decimal culture, 1.5 would
@@ -190,8 +187,7 @@ namespace Payroll.Services
             WHERE id = {8};",
                 model.Amount, model.CashGift, model.HWMPCLoan, model.CFI,
                 model.SunGlobeBill, model.OtherReceivable, model.HearHo, EscapeSql(model.Remarks), model.Id);
-            QueryResult response = await ExecuteQueryAsync(query.ToString(), "CNA BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query.ToString(), "CNA BONUS SAVED");
         }
 
         public async Task<SRIModel> GetSRIAsync(int id)
@@ -226,8 +222,7 @@ namespace Payroll.Services
             string query = $"INSERT INTO payroll.sri SELECT '0','{model.PayrollId}', '{model.Amount}', '{EscapeSql(model.Remarks)}' " +
                                                          $"FROM (SELECT 1) AS dummytable " +
                                                          $"WHERE NOT EXISTS(SELECT * FROM payroll.sri WHERE payroll_id = '{model.PayrollId}');";
-            QueryResult response = await ExecuteQueryAsync(query, $"SRI BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query, $"SRI BONUS SAVED");
         }
         public async Task<QueryResult> UpdateSRIAsync(SRIModel model)
         {
@@ -237,8 +232,7 @@ namespace Payroll.Services
             amount = {0},
             remarks = '{1}'
             WHERE id = {2};", model.Amount, EscapeSql(model.Remarks), model.Id);
-            QueryResult response = await ExecuteQueryAsync(query.ToString(), $"SRI BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query.ToString(), $"SRI BONUS SAVED");
         }
 
         public async Task<MidYearModel> GetMidYearAsync(int id)
@@ -277,8 +271,7 @@ namespace Payroll.Services
                                                      $"'{model.CFI}', '{model.OtherReceivables}', '{EscapeSql(model.Remarks)}' " +
                                                      $"FROM (SELECT 1) AS dummytable " +
                                                      $"WHERE NOT EXISTS(SELECT * FROM payroll.mid_year WHERE payroll_id = '{model.PayrollId}');";
-            QueryResult response = await ExecuteQueryAsync(query, $"MID YEAR BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query, $"MID YEAR BONUS SAVED");
         }
         public async Task<QueryResult> UpdateMidYearAsync(MidYearModel model)
         {
@@ -291,8 +284,7 @@ namespace Payroll.Services
             others = {3},
             remarks = '{4}'
             WHERE id = {5};", model.Amount, model.HWMPC, model.CFI, model.OtherReceivables, EscapeSql(model.Remarks), model.Id);
-            QueryResult response = await ExecuteQueryAsync(query.ToString(), $"MID YEAR BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(query.ToString(), $"MID YEAR BONUS SAVED");
         }
 
         /// <summary>
@@ -346,8 +338,7 @@ namespace Payroll.Services
 
             // model.Type must not be null, or ToUpper throws after the query is built but before
             // it runs.
-            QueryResult response = await ExecuteQueryAsync(Query.ToString(), $"{model.Type.ToUpper()} BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(Query.ToString(), $"{model.Type.ToUpper()} BONUS SAVED");
 
 
         }
@@ -373,8 +364,7 @@ namespace Payroll.Services
             tax = {2},
             remarks = '{3}'
             WHERE id = {4};", model.Amount, model.Differential, model.Tax, EscapeSql(model.Remarks), model.Id);
-            QueryResult response = await ExecuteQueryAsync(Query.ToString(), $"{model.Type.ToUpper()} BONUS SAVED");
-            return response;
+            return await ExecuteQueryAsync(Query.ToString(), $"{model.Type.ToUpper()} BONUS SAVED");
         }
     }
 }

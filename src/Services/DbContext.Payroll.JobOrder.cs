@@ -181,8 +181,7 @@ namespace Payroll.Services
                 query += ";";
             }
 
-            (bool, string) response = await ExecuteQueryTupleResponseAsync(query.ToString(), $"SAVED PAYROLL for {model.Employee.Fullname().ToUpper()}");
-            return response;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED PAYROLL for {model.Employee.Fullname().ToUpper()}");
 
         }
         /// <summary>
@@ -221,8 +220,7 @@ namespace Payroll.Services
                     }
                 }
             }
-            (bool, string) response = await ExecuteQueryTupleResponseAsync(query, $"UPDATED Payroll for {model.Employee.Fullname()}");
-            return response;
+            return await ExecuteQueryTupleResponseAsync(query, $"UPDATED Payroll for {model.Employee.Fullname()}");
         }
     }
 }

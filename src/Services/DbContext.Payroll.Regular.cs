@@ -42,14 +42,14 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS dummytable " +
                 $"WHERE NOT EXISTS (SELECT * FROM payroll.regular_payroll WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = {model.Month} AND year = {model.Year});";
 
-            bool f = true;
+            bool firstRemittance = true;
             // Every public property of the model whose type is Remittance, or a nullable
             // Remittance, becomes one remittance row. Adding a property of that type adds a row,
             // with its property name as the key.
             foreach (PropertyInfo prop in model.GetType().GetProperties())
             {
-                var t = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
-                if (t == typeof(Remittance))
+                var type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+                if (type == typeof(Remittance))
                 {
                     var data = (Remittance)prop.GetValue(model);
 
@@ -60,7 +60,7 @@ namespace Payroll.Services
                         // The VALUES header goes in only once, before the first remittance with a
                         // positive Item. Each later tuple is appended to the same multi-row
                         // INSERT, separated by commas.
-                        if (f) query += $"INSERT INTO payroll.regular_remittance VALUES ";
+                        if (firstRemittance) query += $"INSERT INTO payroll.regular_remittance VALUES ";
 
                         // LAST_INSERT_ID() refers to the row that the INSERT … SELECT above has
                         // just written, so remittance rows have to follow that statement in the
@@ -69,7 +69,7 @@ namespace Payroll.Services
                         // the property name is stored as the remittance type.
                         query += $"(0,IF(ROW_COUNT() > 0, LAST_INSERT_ID(), NULL),'{prop.Name}',{data.NoPayment},{data.NoPaid},{data.Item}),";
 
-                        f = false;
+                        firstRemittance = false;
                     }
                 }
             }
@@ -81,9 +81,7 @@ namespace Payroll.Services
 
             query += ";";
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"SAVED PAYROLL for {model.Employee.Fullname().ToUpper()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED PAYROLL for {model.Employee.Fullname().ToUpper()}");
         }
 
         public async Task<(bool, string)> UpdateRegularPayrollAsync(RegularPayrollModel model)
@@ -110,8 +108,8 @@ namespace Payroll.Services
             // Item has dropped to zero or below is deleted.
             foreach (PropertyInfo prop in model.GetType().GetProperties())
             {
-                var t = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
-                if (t == typeof(Remittance))
+                var type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+                if (type == typeof(Remittance))
                 {
                     var data = (Remittance)prop.GetValue(model);
 
@@ -126,9 +124,7 @@ namespace Payroll.Services
                 }
             }
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"UPDATED Payroll for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"UPDATED Payroll for {model.Employee.Fullname()}");
         }
 
         public async Task<HazardModel> Hazard(string userid, int? id = null)
@@ -235,9 +231,7 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS hazard_dummy " +
                 $"WHERE NOT EXISTS (SELECT * FROM payroll.hazard_pay WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"SAVED HAZARD for {model.Employee.Fullname().ToUpper()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED HAZARD for {model.Employee.Fullname().ToUpper()}");
         }
 
         public async Task<(bool, string)> UpdateHazardAsync(HazardModel model)
@@ -269,9 +263,7 @@ namespace Payroll.Services
                    EscapeSql(model.Remarks),
                    model.Id);
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED HAZARD for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED HAZARD for {model.Employee.Fullname()}");
         }
 
         public async Task<LongevityModel> Longevity(string userid, int? id = null)
@@ -362,8 +354,7 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS dummy_longevity " +
                 $"WHERE NOT EXISTS(SELECT * FROM payroll.longevity WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"SAVED LONGEVITY for {model.Employee.Fullname().ToUpper()}");
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED LONGEVITY for {model.Employee.Fullname().ToUpper()}");
         }
 
         public async Task<(bool, string)> UpdateLongevityAsync(LongevityModel model)
@@ -392,9 +383,7 @@ namespace Payroll.Services
                    EscapeSql(model.Remarks),
                    model.Id);
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED LONGEVITY for {model.Employee.Fullname().ToUpper()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED LONGEVITY for {model.Employee.Fullname().ToUpper()}");
         }
 
         public async Task<SubsistenceModel> Subsistence(string userid, int? id = null)
@@ -475,9 +464,7 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS dummy_subsistence " +
                 $"WHERE NOT EXISTS(SELECT * FROM payroll.subsistence WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"SAVED SUBSISTENCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED SUBSISTENCE for {model.Employee.Fullname()}");
         }
 
         public async Task<(bool, string)> UpdateSubsistenceAsync(SubsistenceModel model)
@@ -503,9 +490,7 @@ namespace Payroll.Services
                                  EscapeSql(model.Remarks),
                                  model.Id);
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED SUBSISTENCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED SUBSISTENCE for {model.Employee.Fullname()}");
         }
 
         public async Task<ClothingAllowanceModel> ClothingAllowance(string userid, int? id = null)
@@ -577,9 +562,7 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS dummy_clothing_allowance " +
                 $"WHERE NOT EXISTS(SELECT * FROM payroll.clothing_allowance WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"SAVED CLOTHING ALLOWANCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED CLOTHING ALLOWANCE for {model.Employee.Fullname()}");
         }
 
         public async Task<(bool, string)> UpdateClothingAllowanceAsync(ClothingAllowanceModel model)
@@ -595,9 +578,7 @@ namespace Payroll.Services
                 remarks = '{4}'
                 WHERE id = '{3}';", model.Allowance, model.HWMPCLoan, model.CFI, model.Id, EscapeSql(model.Remarks));
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED CLOTHING ALLOWANCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED CLOTHING ALLOWANCE for {model.Employee.Fullname()}");
         }
 
         public async Task<CommunicableAllowanceModel> CommunicableAllowance(string userid, int? id = null)
@@ -676,9 +657,7 @@ namespace Payroll.Services
                  "FROM (SELECT 1) AS dummy_com_allow " +
                 $"WHERE NOT EXISTS(SELECT * FROM payroll.communicable_allowance WHERE userid = '{EscapeSql(model.Employee.UserId)}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var result = await ExecuteQueryTupleResponseAsync(query, $"SAVED COMMUNICABLE ALLOWANCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query, $"SAVED COMMUNICABLE ALLOWANCE for {model.Employee.Fullname()}");
         }
 
         public async Task<(bool, string)> UpdateCommunicableAllowanceAsync(CommunicableAllowanceModel model)
@@ -700,9 +679,7 @@ namespace Payroll.Services
             EscapeSql(model.Remarks),
             model.Id);
 
-            var result = await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED COMMUNICABLE ALLOWANCE for {model.Employee.Fullname()}");
-
-            return result;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), $"UPDATED COMMUNICABLE ALLOWANCE for {model.Employee.Fullname()}");
         }
     }
 }

@@ -112,9 +112,7 @@ namespace Payroll.Services
                 $"FROM (SELECT 1) AS dummytable " +
                 $"WHERE NOT EXISTS(SELECT * FROM payroll.rata WHERE userid = '{userId}' AND month = '{model.Month}' AND year = '{model.Year}');";
 
-            var status = await ExecuteQueryTupleResponseAsync(query, "SAVED RATA for " + model.Employee.Fullname());
-
-            return status;
+            return await ExecuteQueryTupleResponseAsync(query, "SAVED RATA for " + model.Employee.Fullname());
         }
         /// <summary>
         /// Overwrites the amounts and remarks of one row by id. Month, year and userid are left as
@@ -136,9 +134,7 @@ namespace Payroll.Services
 
             // Fullname() is called on model.Employee, so Employee must be set here as well as in
             // the save path.
-            var status = await ExecuteQueryTupleResponseAsync(query.ToString(), "SAVED RATA for " + model.Employee.Fullname());
-
-            return status;
+            return await ExecuteQueryTupleResponseAsync(query.ToString(), "SAVED RATA for " + model.Employee.Fullname());
         }
         /// <summary>
         /// Lists the computed months of one employee from the table picked by option. Every one of
@@ -212,8 +208,7 @@ namespace Payroll.Services
             // A null table leaves empty backticks in the statement.
             string query = $"DELETE FROM payroll.`{table?.Replace("`", "``")}` WHERE id = {id}";
 
-            var deleted = await ExecuteQueryBoolResponseAsync(query);
-            return deleted;
+            return await ExecuteQueryBoolResponseAsync(query);
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Payroll.Services
             using (var connection = new MySqlConnection(CONNECTION_STRING))
             {
                 await connection.OpenAsync();
-                using (var command = new MySqlCommand(query.ToString(), connection))
+                using (var command = new MySqlCommand(query, connection))
                 {
                     command.Parameters.AddWithValue("@userid", userid);
                     using DbDataReader reader = await command.ExecuteReaderAsync();
@@ -70,7 +70,7 @@ namespace Payroll.Services
         /// details. When no row matches, a CookiesModel with its default values is returned rather
         /// than null.
         /// </summary>
-        public async Task<CookiesModel> GetUserByIdAsync(string username)
+        public async Task<CookiesModel> GetUserByUsernameAsync(string username)
         {
             StringBuilder query = new StringBuilder();
             

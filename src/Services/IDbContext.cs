@@ -38,7 +38,7 @@ namespace Payroll.Services
         Task<SRIModel> GetSRIAsync(int id);
         Task<double> GetSalary(string tranch, string grade, string step);
         Task<IEnumerable<RegularPayrollModel>> GetSavedRegularPayrollBySalaryCharge(string salaryCharge, DateTime date);
-        Task<CookiesModel> GetUserByIdAsync(string username);
+        Task<CookiesModel> GetUserByUsernameAsync(string username);
         Task<HazardModel> Hazard(string userid, int? id = null);
         Task<IEnumerable<JOComputationBaseModel>> JoComputablesList(string useriId);
         Task<JobOrderPayrollModel> JobOrderPayroll(string userid, int? id = null);

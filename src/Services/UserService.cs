@@ -23,8 +23,7 @@ namespace Payroll.Services
             {
                 return null;
             }
-            var getUser = await _context.GetUserByIdAsync(username);
-            user = getUser;
+            user = await _context.GetUserByUsernameAsync(username);
             if (string.IsNullOrEmpty(user.Username))
             {
                 return null;

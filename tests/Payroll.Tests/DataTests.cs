@@ -36,7 +36,7 @@ public class DataTests(App app)
             ("@i", userid), ("@u", username), ("@p", BCrypt.Net.BCrypt.HashPassword("secret")));
         var users = app.Services.CreateScope().ServiceProvider.GetRequiredService<IUserService>();
 
-        var user = await db.GetUserByIdAsync(username);
+        var user = await db.GetUserByUsernameAsync(username);
         Assert.Equal((userid, "Permanent", "Management Support Division"), (user.UserId, user.JobStatus, user.Division.Description));
         Assert.Equal(userid, (await users.ValidateUserCredentialsAsync(username, "secret"))!.UserId);
         Assert.Null(await users.ValidateUserCredentialsAsync(username, "wrong"));
