@@ -23,7 +23,7 @@ public class EditController : Controller
 
     #region REGULAR
 
-    #region REGULATION PAYROLL
+    #region REGULAR PAYROLL
 
     [HttpGet]
     public async Task<IActionResult> RegularPayroll(string userid, int? id)
@@ -46,7 +46,7 @@ public class EditController : Controller
         return PartialView("../Edit/PayrollFolder/RegularPayrollJs");
     }
 
-    #endregion REGULATION PAYROLL
+    #endregion REGULAR PAYROLL
 
     #region HAZARD 
     [HttpGet]
@@ -407,7 +407,7 @@ public class EditController : Controller
     [HttpGet]
     public async Task<IActionResult> JobOrderPayroll(string userid, int? id)
     {
-        var model = await _dbContext?.JobOrderPayroll(userid, id);
+        var model = await _dbContext.JobOrderPayroll(userid, id);
 
         ViewBag.Months = new SelectList(Constants.Months, "Value", "Key", model.Month);
         ViewBag.Premium = new SelectList(Constants.Premium, "Key", "Value", model.Premium);
@@ -425,7 +425,7 @@ public class EditController : Controller
 
             var response1 = await _dbContext.SaveJobOrderPayrollAsync(model);
 
-            var myNewModel = new JobOrderPayrollModel()
+            var secondHalf = new JobOrderPayrollModel()
             {
                 Id = 0,
                 Employee = model.Employee,
@@ -445,7 +445,7 @@ public class EditController : Controller
 
             };
 
-            var response2 = await _dbContext.SaveJobOrderPayrollAsync(myNewModel);
+            var response2 = await _dbContext.SaveJobOrderPayrollAsync(secondHalf);
 
             var responseArray = new[] {
                 new { success = response1.Item1, message = response1.Item2 },
@@ -481,8 +481,8 @@ public class EditController : Controller
         DateTime date = new(year, month, 1);
 
         var success = await _dbContext.GenerateJoPayrollBySalaryCharge(type, salaryCharge, range, date);
-        var sb = range ? "Second Half" : "First Half";
-        var message = $"Payroll for {type} with salary charge of {salaryCharge} for the {sb} of {date:MMMM yyyy} saved";
+        var half = range ? "Second Half" : "First Half";
+        var message = $"Payroll for {type} with salary charge of {salaryCharge} for the {half} of {date:MMMM yyyy} saved";
         if (success)
             return Json(new { success, message });
         return Json(new { success, message = "No payroll generated" });
@@ -499,14 +499,14 @@ public class EditController : Controller
     [HttpPost]
     public async Task<IActionResult> UpdateSalary(string userid, string salaryTranche, string salaryGrade, string salaryStep)
     {
-        var getSalary = await _dbContext.GetSalary(salaryTranche, salaryGrade, salaryStep);
-        if (getSalary != 0)
+        var salary = await _dbContext.GetSalary(salaryTranche, salaryGrade, salaryStep);
+        if (salary != 0)
         {
-            await _dbContext.UpdateEmployeeSalary(getSalary, userid, salaryTranche, salaryGrade, salaryStep);
-            return Json(new { success = true, message = "Salary updated", salary = getSalary });
+            await _dbContext.UpdateEmployeeSalary(salary, userid, salaryTranche, salaryGrade, salaryStep);
+            return Json(new { success = true, message = "Salary updated", salary });
         }
 
-        return Json(new { success = false, message = "Update failed", salary = getSalary });
+        return Json(new { success = false, message = "Update failed", salary });
     }
 
     #endregion
@@ -533,13 +533,11 @@ public class EditController : Controller
         bool result = false;
         if (set)
         {
-            var setResponse = await _dbContext.SetEnabledDate(new EnableViewModel { Date = date, Enabled = true, JobStatus = jobStatus});
-            result = setResponse;
+            result = await _dbContext.SetEnabledDate(new EnableViewModel { Date = date, Enabled = true, JobStatus = jobStatus});
         }
         else
         {
-            var disableResponse = await _dbContext.DisableDate(new EnableViewModel { Date = date, Enabled = false, JobStatus = jobStatus});
-            result = disableResponse;
+            result = await _dbContext.DisableDate(new EnableViewModel { Date = date, Enabled = false, JobStatus = jobStatus});
         }
         return Json(new { success = result });
     }

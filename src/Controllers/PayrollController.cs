@@ -26,11 +26,11 @@ namespace Payroll.Controllers
         /// </summary>
         public async Task<IActionResult> List(string salaryCharge, string dateStr)
         {
-            var datestr = dateStr.Split(' ')[0];
+            var dateText = dateStr.Split(' ')[0];
             // Throws IndexOutOfRangeException when dateStr has no space, and a null dateStr throws
             // on Split.
-            var datetype = dateStr.Split(' ')[1];
-            var date = Extensions.Convert.ToDateTime(datestr, datetype);
+            var dateType = dateStr.Split(' ')[1];
+            var date = Extensions.Convert.ToDateTime(dateText, dateType);
 
             // Returns the payroll already saved for that charge and period rather than recomputing
             // it.

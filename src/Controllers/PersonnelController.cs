@@ -29,11 +29,11 @@ namespace Payroll.Controllers
         }
 
         public async Task<IActionResult> JobOrder(string type){
-            var da = await _dbContext.GetJobOrderSalaryCharges(type);
+            var salaryCharges = await _dbContext.GetJobOrderSalaryCharges(type);
 
             // First() throws InvalidOperationException when no charge matches the type, so an
             // unknown or missing type fails the request.
-            ViewBag.SalaryCharge = da.First();
+            ViewBag.SalaryCharge = salaryCharges.First();
 
             return View();
         }

@@ -197,6 +197,6 @@ namespace Payroll.Models.EmployeeModels
 
         public string Description { get; set; }
 
-        public string Abbrevation { get; set; }
+        public string Abbreviation { get; set; }
     }
 }

@@ -284,14 +284,14 @@ namespace Payroll.Models.RegularComputationModels
         /// remainder, so the two always add up to NetPay. Example: 10000.015 gives 5000.01 and
         /// 5000.005.
         /// </summary>
-        public double FirstHalfHalfNetPay()
+        public double FirstHalfNetPay()
         {
             return Math.Round(NetPay() / 2, 2, MidpointRounding.AwayFromZero);
         }
 
         public double SecondHalfNetPay()
         {
-            return NetPay() - FirstHalfHalfNetPay();
+            return NetPay() - FirstHalfNetPay();
         }
 
         /// <summary>
@@ -398,8 +398,7 @@ namespace Payroll.Models.RegularComputationModels
         /// </summary>
         public double PayrollPDFTotalDeduction()
         {
-            var totalDeductions = TotalGsis() + TotalPagibig() + TotalOthers() + ProfessionalTax + Phic;
-            return totalDeductions;
+            return TotalGsis() + TotalPagibig() + TotalOthers() + ProfessionalTax + Phic;
         }
 
         #endregion

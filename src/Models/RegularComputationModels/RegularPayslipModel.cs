@@ -14,7 +14,7 @@ namespace Payroll.Models.RegularComputationModels
 
         public double FirstHalfNetPay()
         {
-            return FirstHalf.RegularPayroll.FirstHalfHalfNetPay() + FirstHalf.PartialNetPay;
+            return FirstHalf.RegularPayroll.FirstHalfNetPay() + FirstHalf.PartialNetPay;
         }
 
         /// <summary>

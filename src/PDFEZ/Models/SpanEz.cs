@@ -35,47 +35,47 @@ namespace Payroll.PDFEZ.Models
 		/// Colour is always written and defaults to black; a null FontSize or empty FontName adds
 		/// no rule. Content is placed as given.
 		/// </summary>
-		private string SetHtml()
+		private string ToHtml()
 		{
-			var s =  new StringBuilder();
+			var html = new StringBuilder();
 
-			s.Append("<span style='");
+			html.Append("<span style='");
 
 			if (this.Bold)
 			{
-				s.Append("font-weight: bold; ");
+				html.Append("font-weight: bold; ");
 			}
 
 			if (this.Italic)
 			{
-				s.Append("font-style: italic; ");
+				html.Append("font-style: italic; ");
 			}
 
 			if (this.Underline)
 			{
-				s.Append("text-decoration: underline; ");
+				html.Append("text-decoration: underline; ");
 			}
 
 			if (this.FontSize.HasValue)
 			{
-				s.Append($"font-size: {this.FontSize}px; ");
+				html.Append($"font-size: {this.FontSize}px; ");
 			}
 
 			if (!string.IsNullOrEmpty(FontName))
 			{
-				s.Append($"font-family: {this.FontName}; ");
+				html.Append($"font-family: {this.FontName}; ");
 			}
 
-			s.Append($"color: {ToHex(this.FontColor)}; ");
+			html.Append($"color: {ToHex(this.FontColor)}; ");
 
-			s.Append($"'>{this.Content}</span>");
+			html.Append($"'>{this.Content}</span>");
 
-			return s.ToString();
+			return html.ToString();
 		}
 
 		public string GetContent()
         {
-			return SetHtml();
+			return ToHtml();
         }
 
 		/// <summary>
