@@ -135,7 +135,7 @@ namespace Payroll.Services
         }
 
         //jo computables list query
-        public async Task<IEnumerable<JOComputationBaseModel>> JoComputablesList(string useriId)
+        public async Task<IEnumerable<JOComputationBaseModel>> JoComputablesList(string userid)
         {
             string query = "SELECT * FROM payroll.payroll WHERE userid = @userid;";
 
@@ -145,7 +145,7 @@ namespace Payroll.Services
                 await connection.OpenAsync();
                 using (MySqlCommand command = new MySqlCommand(query, connection))
                 {
-                    command.Parameters.AddWithValue("@userid", useriId ?? "");
+                    command.Parameters.AddWithValue("@userid", userid ?? "");
                     DbDataReader reader = await command.ExecuteReaderAsync();
 
                     while (await reader.ReadAsync())

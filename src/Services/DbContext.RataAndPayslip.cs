@@ -140,7 +140,7 @@ namespace Payroll.Services
         /// Lists the computed months of one employee from the table picked by option. Every one of
         /// these tables must have id, userid, month and year columns.
         /// </summary>
-        public async Task<IEnumerable<ComputableBaseModel>> ComputablesList(string useriId, int option = 0)
+        public async Task<IEnumerable<ComputableBaseModel>> ComputablesList(string userid, int option = 0)
         {
             StringBuilder query = new StringBuilder();
             // Any option outside 0 to 6 leaves the query empty. The command is then run with no
@@ -178,7 +178,7 @@ namespace Payroll.Services
                 {
                     // The userid is bound as a parameter, so it never enters the SQL text
                     // directly.
-                    command.Parameters.AddWithValue("@userid", useriId);
+                    command.Parameters.AddWithValue("@userid", userid);
                     DbDataReader reader = await command.ExecuteReaderAsync();
                     while (await reader.ReadAsync())
                     {

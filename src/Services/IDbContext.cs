@@ -12,7 +12,7 @@ namespace Payroll.Services
     {
         Task<ClothingAllowanceModel> ClothingAllowance(string userid, int? id = null);
         Task<CommunicableAllowanceModel> CommunicableAllowance(string userid, int? id = null);
-        Task<IEnumerable<ComputableBaseModel>> ComputablesList(string useriId, int option = 0);
+        Task<IEnumerable<ComputableBaseModel>> ComputablesList(string userid, int option = 0);
         Task<bool> DeleteComputable(int id, string table);
         Task<bool> DeleteRemittance(int id, string jobStatus);
         Task<bool> DisableDate(EnableViewModel model);
@@ -40,7 +40,7 @@ namespace Payroll.Services
         Task<IEnumerable<RegularPayrollModel>> GetSavedRegularPayrollBySalaryCharge(string salaryCharge, DateTime date);
         Task<CookiesModel> GetUserByUsernameAsync(string username);
         Task<HazardModel> Hazard(string userid, int? id = null);
-        Task<IEnumerable<JOComputationBaseModel>> JoComputablesList(string useriId);
+        Task<IEnumerable<JOComputationBaseModel>> JoComputablesList(string userid);
         Task<JobOrderPayrollModel> JobOrderPayroll(string userid, int? id = null);
         Task<LongevityModel> Longevity(string userid, int? id = null);
         Task<RataModel> Rata(string userid, int? id = null);
